@@ -1,4 +1,4 @@
-using C3Agent.Interface.Constants;
+using static C3Agent.Interface.Constants;
 using C3Agent.Interface;
 using System;
 using System.IO;
