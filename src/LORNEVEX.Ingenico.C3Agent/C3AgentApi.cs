@@ -575,7 +575,7 @@ namespace LORNEVEX.Ingenico
                 }
             }
 
-            InitResult(new InitDetails
+            LocalDownloadResult(new InitDetails
             {
                 StrError = c3Rspn.StrError,
                 Amount = 0,

@@ -107,6 +107,16 @@ namespace LORNEVEX.Ingenico.Tests
         }
 
         [Fact]
+        public void LocalDownloadReportsOnItsOwnEvent()
+        {
+            bool init = false;
+            api.InitResult += d => init = true;
+            api.Open("01");
+            Assert.Equal("0000", Await<InitDetails>(f => api.LocalDownloadResult += d => f(d), api.LocalDownload).C3Error);
+            Assert.False(init);
+        }
+
+        [Fact]
         public void PaymentIsAcceptedWithItsTickets()
         {
             api.Open("01");
