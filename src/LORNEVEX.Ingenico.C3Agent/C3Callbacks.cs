@@ -145,6 +145,7 @@ namespace LORNEVEX.Ingenico
             {
                 receipt += line + "\r\n";
             }
+            Console.WriteLine(receipt);
         }
     }
 }

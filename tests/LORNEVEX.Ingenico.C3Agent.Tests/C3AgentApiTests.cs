@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 using static LORNEVEX.Ingenico.C3AgentApi;
@@ -60,6 +61,25 @@ namespace LORNEVEX.Ingenico.Tests
         private PaymentStatus Cancel(double amount)
         {
             return Await<PaymentStatus>(f => api.CancelResult += (s, d, c, m) => f(s), () => api.Cancel(amount));
+        }
+
+        private static string ConsoleUntil(string expected, Action start)
+        {
+            TextWriter console = Console.Out;
+            var output = new StringWriter();
+            TextWriter synchronized = TextWriter.Synchronized(output);
+            Func<string> read = () => { lock (synchronized) { return output.ToString(); } };
+            Console.SetOut(synchronized);
+            try
+            {
+                start();
+                SpinWait.SpinUntil(() => read().Contains(expected), Wait);
+                return read();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
         }
 
         [Fact]
@@ -172,6 +192,28 @@ namespace LORNEVEX.Ingenico.Tests
             var version = Await<C3VersionDetails>(f => api.C3VersionResult += d => f(d), api.GetC3Version);
             Assert.Equal("1", version.TicketAvailable);
             Assert.Contains("VERSION", version.MerchantTicket);
+        }
+
+        [Fact]
+        public void TicketReprintPrintsTheLastPaymentTicket()
+        {
+            api.Open("01");
+            string ticket = Pay(12.5).CustomerTicket;
+            string output = ConsoleUntil("", () => Await<InitDetails>(f => api.TicketReprintResult += d => f(d), api.TicketReprint));
+            foreach (string line in ticket.Split(Environment.NewLine))
+            {
+                Assert.Contains(line, output);
+            }
+        }
+
+        [Fact]
+        public void TicketReprintWithoutTicketFails()
+        {
+            bool reprinted = false;
+            api.TicketReprintResult += d => reprinted = true;
+            api.Open("01");
+            Assert.Matches(@"ADM_TICKETREPRINT : StrError = \S", ConsoleUntil("ADM_TICKETREPRINT", api.TicketReprint));
+            Assert.False(reprinted);
         }
     }
 }
