@@ -20,7 +20,7 @@ namespace LORNEVEX.Ingenico
             C3AgentApi.DelegateSecurity security,
             C3AgentApi.DelegateGetSring getString)
         {
-            DisplayOptions = 0;
+            DisplayOptions = Constants.DisplayOptions.WAIT_NONE;
 
             Display = display;
             SalesConfirmation = salesConfirmation;
@@ -91,7 +91,7 @@ namespace LORNEVEX.Ingenico
 
         public void display(string posDisplay, Constants.DisplayOptions displayOptions)
         {
-            DisplayOptions = 0;
+            DisplayOptions = Constants.DisplayOptions.WAIT_NONE;
 
             try
             {
