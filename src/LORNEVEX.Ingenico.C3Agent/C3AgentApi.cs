@@ -259,9 +259,7 @@ namespace LORNEVEX.Ingenico
 
          public void Payment(double amount)
         {
-            ParameterizedThreadStart threadStart = new ParameterizedThreadStart(ThreadPayment);
-
-            var newThread = new Thread(threadStart);
+            var newThread = new Thread(ThreadPayment);
             newThread.IsBackground = false;
             newThread.Start(amount);
         }
@@ -308,9 +306,7 @@ namespace LORNEVEX.Ingenico
 
 
         public void Credit(double amount) {
-            ParameterizedThreadStart threadStart = new ParameterizedThreadStart(ThreadCredit);
-
-            var newThread = new Thread(threadStart);
+            var newThread = new Thread(ThreadCredit);
             newThread.IsBackground = false;
             newThread.Start(amount);
         }
@@ -356,9 +352,7 @@ namespace LORNEVEX.Ingenico
 
         public void Cancel(double amount)
         {
-            ParameterizedThreadStart threadStart = new ParameterizedThreadStart(ThreadCancel);
-
-            var newThread = new Thread(threadStart);
+            var newThread = new Thread(ThreadCancel);
             newThread.IsBackground = false;
 
             newThread.Start(amount);
